@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Holds gold and the set of owned food indexes, and answers requests for them.
+/// </summary>
+public class UserController : MessageListener {
+    int _bestScore = 0;
+    int _currentGameScore = 0;
+    /// <summary>
+    /// New players begin with 100 gold.
+    /// </summary>
+    int _gold = 100;
+
+    List<int> _ownFoodIndexList = new List<int>();
+
+    protected override void AwakeImpl()
+    {
+        base.AwakeImpl();
+    }
+
+    protected override void AddMessageListener()
+    {
+        // No ids are registered here, so OnMessage only runs for whatever the base class adds.
+        base.AddMessageListener();        
+    }
+
+    protected override void OnMessage(MessageID msgID, object sender, object data)
+    {
+        base.OnMessage(msgID, sender, data);
+
+        switch(msgID)
+        {
+            case MessageID.Call_GameStart:
+            case MessageID.Call_GameRestart:
+                _currentGameScore = 0;
+                break;
+            case MessageID.Call_GameOver:
+                // Gold gains the score kept in _currentGameScore, which only ever gets reset in
+                // this class.
+                _gold += _currentGameScore;
+                _currentGameScore = 0;
+                SendMsg(MessageID.Event_Update_Gold, _gold);
+                break;
+            case MessageID.Call_GachaStartCheck:
+                // A gacha costs 50; it only runs when at least 50 gold remains, so gold never
+                // drops below zero here.
+                if(0 <= _gold - 50)
+                {
+                    _gold -= 50;
+                    SendMsg(MessageID.Event_Update_Gold, _gold);
+                    SendMsg(MessageID.Call_GachaStart, null);
+                }
+                else
+                {
+                    Debug.Log("Gold Lack!!");
+                }
+                break;
+            case MessageID.Event_Got_FoodIndex:
+                int foodIndex = (int)data;
+                // Adds only new indexes, so the list holds no duplicates.
+                if (0 > _ownFoodIndexList.FindIndex(x => x == foodIndex))
+                {
+                    _ownFoodIndexList.Add(foodIndex);
+                }
+                break;
+            case MessageID.Request_Update_Gold:
+                SendMsg(MessageID.Event_Update_Gold, _gold);
+                break;
+            case MessageID.Request_Own_FoodList:
+                // Sends the live list, not a copy, so receivers see later additions.
+                SendMsg(MessageID.Response_Own_FoodList, _ownFoodIndexList);
+                break;
+        }
+    }
+}
