@@ -42,6 +42,7 @@ public class Character : MessageListener
                 {
                     Vector3 movePos = MoveCharacter.localPosition;
                     movePos.y = _originPosY;
+                    MoveCharacter.localPosition = movePos;
                     _firstBlock = true;
                 }
                 break;

@@ -18,6 +18,7 @@ public class PauseButton : MessageListener
         base.AddMessageListener();
         AddListener(MessageID.Call_GameStart);
         AddListener(MessageID.Call_GameOver);
+        AddListener(MessageID.Call_Show_MainWindow);
     }
 
     protected override void OnMessage(MessageID msgID, object sender, object data)
@@ -30,8 +31,6 @@ public class PauseButton : MessageListener
                 // Slides down from the hidden y of 70 to -63.
                 transform.DOLocalMoveY(-63, 0.3f);
                 break;
-            // Call_Show_MainWindow is never registered here, so only Call_GameOver reaches this
-            // case.
             case MessageID.Call_Show_MainWindow:
             case MessageID.Call_GameOver:
                 HidePos();

@@ -21,8 +21,15 @@ public class UserController : MessageListener {
 
     protected override void AddMessageListener()
     {
-        // No ids are registered here, so OnMessage only runs for whatever the base class adds.
-        base.AddMessageListener();        
+        base.AddMessageListener();
+        AddListener(MessageID.Call_GameStart);
+        AddListener(MessageID.Call_GameRestart);
+        AddListener(MessageID.Call_GameOver);
+        AddListener(MessageID.Event_Score);
+        AddListener(MessageID.Call_GachaStartCheck);
+        AddListener(MessageID.Event_Got_FoodIndex);
+        AddListener(MessageID.Request_Update_Gold);
+        AddListener(MessageID.Request_Own_FoodList);
     }
 
     protected override void OnMessage(MessageID msgID, object sender, object data)
@@ -35,9 +42,11 @@ public class UserController : MessageListener {
             case MessageID.Call_GameRestart:
                 _currentGameScore = 0;
                 break;
+            case MessageID.Event_Score:
+                _currentGameScore = (int)data;
+                break;
             case MessageID.Call_GameOver:
-                // Gold gains the score kept in _currentGameScore, which only ever gets reset in
-                // this class.
+                // Gold gains this game's score, kept from Event_Score.
                 _gold += _currentGameScore;
                 _currentGameScore = 0;
                 SendMsg(MessageID.Event_Update_Gold, _gold);
