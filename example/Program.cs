@@ -57,7 +57,9 @@ public static class Program
                 Engine.Run(numbers[0]);
                 break;
             case "show":
-                foreach (GameObject go in 1 == words.Length ? Engine.Roots : new[] { GameObject.Find(words[1]) }.Where(g => null != g))
+                GameObject[] shown = 1 == words.Length ? Engine.Roots.ToArray() : new[] { GameObject.Find(words[1]) }.Where(g => null != g).ToArray();
+                if (0 == shown.Length) Console.WriteLine("no active object named " + words[1]);
+                foreach (GameObject go in shown)
                 {
                     Show(go, 0);
                 }

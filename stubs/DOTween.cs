@@ -171,29 +171,17 @@ namespace DG.Tweening
 
         public static Tween DOMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(target, duration, () =>
-            {
-                float start = target.position.x;
-                return t => { Vector3 p = target.position; p.x = DOTween.Lerp(start, endValue, t); target.position = p; };
-            });
+            return Float(target, () => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration);
         }
 
         public static Tween DOMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(target, duration, () =>
-            {
-                float start = target.position.y;
-                return t => { Vector3 p = target.position; p.y = DOTween.Lerp(start, endValue, t); target.position = p; };
-            });
+            return Float(target, () => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration);
         }
 
         public static Tween DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.Add(target, duration, () =>
-            {
-                float start = target.localPosition.y;
-                return t => { Vector3 p = target.localPosition; p.y = DOTween.Lerp(start, endValue, t); target.localPosition = p; };
-            });
+            return Float(target, () => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z), endValue, duration);
         }
 
         /// <summary>Turns the shortest way to the end angles.</summary>
@@ -216,19 +204,21 @@ namespace DG.Tweening
 
         public static Tween DOFade(this Image target, float endValue, float duration)
         {
-            return DOTween.Add(target, duration, () =>
-            {
-                float start = target.color.a;
-                return t => { Color c = target.color; c.a = DOTween.Lerp(start, endValue, t); target.color = c; };
-            });
+            return Float(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
         }
 
         public static Tween DOFade(this TMP_Text target, float endValue, float duration)
         {
+            return Float(target, () => target.color.a, a => target.color = new Color(target.color.r, target.color.g, target.color.b, a), endValue, duration);
+        }
+
+        /// <summary>A tween of one value, read from get when it starts.</summary>
+        private static Tween Float(object target, Func<float> get, Action<float> set, float endValue, float duration)
+        {
             return DOTween.Add(target, duration, () =>
             {
-                float start = target.color.a;
-                return t => { Color c = target.color; c.a = DOTween.Lerp(start, endValue, t); target.color = c; };
+                float start = get();
+                return t => set(DOTween.Lerp(start, endValue, t));
             });
         }
 

@@ -32,6 +32,8 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         Console.SetOut(_console);
         if (Directory.Exists(_data)) Directory.Delete(_data, true);
+        // The engine logs a script's exception and goes on, so a test fails on any error logged.
+        Assert.DoesNotContain("Error:", Log.ToString());
     }
 
     /// <summary>Starts the program anew, as on a device with this language.</summary>
