@@ -235,12 +235,29 @@ public class JobTests : GameTest
         Do("click ScreenShotShareButton");
         string png = Path.Combine(Application.persistentDataPath, "ScreenshotVSSHARE.png");
         Assert.True(new Texture2D(1, 1).LoadImage(File.ReadAllBytes(png)));
-        Assert.Contains("startActivity: android.content.Intent.createChooser(Intent{action=ACTION_SEND, type=image/png, extras={EXTRA_STREAM=android.net.Uri.parse(file://" + png + "), EXTRA_TEXT=Fat Cat : food stack}}, Share)", Log.ToString());
+        string english = Caption("startActivity: android.content.Intent.createChooser(Intent{action=ACTION_SEND, type=image/png, extras={EXTRA_STREAM=android.net.Uri.parse(file://" + png + "), EXTRA_TEXT=");
 
         Do("click MainButton");
         File.Delete(png);
         Get<Button>("ScreenShotShareButton").onClick.Invoke();
         Assert.False(File.Exists(png));
+
+        Launch("ko-KR");
+        Send(MessageID.Response_ScreenShot, new Texture2D(4, 4));
+        Get<Button>("ScreenShotShareButton").onClick.Invoke();
+        Assert.NotEqual(english, Caption("EXTRA_TEXT="));
+    }
+
+    /// <summary>The share caption in the last log line that holds the text before it.</summary>
+    private string Caption(string before)
+    {
+        string log = Log.ToString();
+        int start = log.LastIndexOf(before);
+        Assert.True(start >= 0);
+        start += before.Length;
+        string caption = log.Substring(start, log.IndexOf("}}", start) - start);
+        Assert.NotEmpty(caption);
+        return caption;
     }
 
     [Fact]
