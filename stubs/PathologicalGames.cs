@@ -19,8 +19,6 @@ namespace PathologicalGames
         private readonly Dictionary<string, PrefabPool> _prefabPools = new Dictionary<string, PrefabPool>();
         private readonly Dictionary<Transform, PrefabPool> _spawned = new Dictionary<Transform, PrefabPool>();
 
-        public string poolName;
-
         /// <summary>How many instances are spawned now.</summary>
         public int Count { get { return _spawned.Count; } }
 
@@ -76,7 +74,6 @@ namespace PathologicalGames
         public SpawnPool Create(string poolName, GameObject owner)
         {
             SpawnPool pool = owner.AddComponent<SpawnPool>();
-            pool.poolName = poolName;
             this[poolName] = pool;
             return pool;
         }
