@@ -171,7 +171,6 @@ public static class Scene
         GameObject pause = UI("PauseWindow", canvas, 0, 0, typeof(PauseWindow));
         Label("PauseLabel", pause.transform, TextManager.Text.Pause);
         Button("ResumeButton", pause.transform, 0, 100, typeof(ResumeButton));
-        Button("RestartButton", pause.transform, 0, 0, typeof(RestartButton));
         Button("MainButton", pause.transform, 0, -100, typeof(MainButton));
 
         ScreenShotWindow shotWindow = Get<ScreenShotWindow>(UI("ScreenShotWindow", canvas, 0, 0, typeof(ScreenShotWindow)));

@@ -64,7 +64,7 @@ public class GameController : MessageListener
                 break;
             case MessageID.Call_Show_MainWindow:
                 _playing = false;
-                ResultWindow.SetActive(false);
+                ClearGame();
                 break;
             case MessageID.Event_Attached_Block_Accuracy:
                 MessageData_BlockAccuracy accuracy = data as MessageData_BlockAccuracy;

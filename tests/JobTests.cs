@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -155,7 +156,9 @@ public class JobTests : GameTest
     [Fact]
     public void J09_MainButtonGoesBackToTheMainWindow()
     {
-        Do("click StartButton", "wait 0.5", "click PauseButton", "click MainButton");
+        Do("click StartButton", "wait 0.5", "click PauseButton");
+        float x = Falling().transform.position.x;
+        Do("click MainButton");
         Assert.Contains("[ADManager] interstitial ad shown", Log.ToString());
         Assert.True(Obj("MainWindow").activeSelf);
         Assert.Equal("BGM_Main", Bgm.clip.name);
@@ -164,6 +167,10 @@ public class JobTests : GameTest
         Assert.False(Obj("Window").activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(70f, Obj("PauseButton").transform.localPosition.y);
+
+        Do(FormattableString.Invariant($"press {ScreenX(x)} 300"), "release", "wait 3");
+        Assert.DoesNotContain(Engine.Roots.SelectMany(r => Tree(r.transform)), g => "Block" == g.name);
+        Assert.Null(Falling());
     }
 
     [Fact]
