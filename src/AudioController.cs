@@ -82,7 +82,9 @@ public class AudioController : MessageListener
         if (_audioDic.ContainsKey(fx))
             _audioDic.Remove(fx);
 
-        _audioDic.Add(fx, Resources.Load<AudioClip>(SoundDirectory + fx));
+        AudioClip clip = Resources.Load<AudioClip>(SoundDirectory + fx);
+        if (null != clip)
+            _audioDic.Add(fx, clip);
     }
 
     void PlayFX(Audio fx, bool loop, bool force = false)
@@ -100,8 +102,7 @@ public class AudioController : MessageListener
 
             if (!_audioDic.TryGetValue(fx, out clip))
             {
-                // A missing clip is stored as a null entry, so the retry lookup succeeds and only
-                // the null check further on can catch it.
+                // A missing clip is not stored, so the retry lookup fails and nothing is spawned.
                 PreLoadAudio(fx);
 
                 if (!_audioDic.TryGetValue(fx, out clip))

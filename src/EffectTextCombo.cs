@@ -59,7 +59,7 @@ public class EffectTextCombo : MonoBehaviour
             Combo.DOScale(1f, 0.2f).SetEase(Ease.OutQuad).OnComplete(() =>
             {
                 // Moves this whole object, not only Combo.
-                transform.DOMoveY(Combo.position.y + 0.2f, 0.2f).SetDelay(0.2f);
+                transform.DOMoveY(transform.position.y + 0.2f, 0.2f).SetDelay(0.2f);
                 ComboText.DOFade(0f, 0.2f).SetDelay(0.2f);
                 ScoreText.DOFade(0f, 0.2f).SetDelay(0.2f);
             }).SetDelay(0.2f);

@@ -48,6 +48,7 @@ public class GameScore : MessageListener
                                         }, score, 0.2f);
                 break;
             case MessageID.Call_GameStart:
+                _score = 0;
                 Score.gameObject.SetActive(true);
                 Score.SetText("0");
                 // Slides in from the hidden y of 70 down to -67.

@@ -17,8 +17,8 @@ public class ObjectCat : MonoBehaviour
 
     private void Awake()
     {
-        _originHeadPos = Head.position;
-        _originHandPos = Hand.position;
+        _originHeadPos = Head.localPosition;
+        _originHandPos = Hand.localPosition;
 
         // Screen width scaled to a 1280-high reference. For example, 720x1280 gives 720, and the
         // range is then 7.2.

@@ -145,6 +145,7 @@ public class ScreenShot : MessageListener
         screenShot.ReadPixels(new Rect(0, 0, w, h), 0, 0);
         RenderTexture.active = null;
         ScreenShotCamera.targetTexture = null;
+        Destroy(rt);
 
         Texture2D readshot = new Texture2D(screenShot.width, screenShot.height);
         // The PNG round trip gives a separate readable texture; nothing is sent if decoding fails.
@@ -152,6 +153,7 @@ public class ScreenShot : MessageListener
         {
             SendMsg(MessageID.Response_ScreenShot, readshot);
         }
+        Destroy(screenShot);
         // The camera is disabled again so it only renders on request.
         ScreenShotCamera.gameObject.SetActive(false);
     }

@@ -11,6 +11,8 @@ public class ScreenShotWindow : MessageListener {
     public GameObject Window;
     public Image ScreenImage;
 
+    Vector2 _frameSize;
+
     protected override void AddMessageListener()
     {
         base.AddMessageListener();
@@ -43,7 +45,7 @@ public class ScreenShotWindow : MessageListener {
                     ScreenImage.sprite = Sprite.Create(texture, rect, new Vector2(0.5f, 0.5f));
 
                     RectTransform trans = ScreenImage.GetComponent<RectTransform>();
-                    Vector2 size = trans.sizeDelta;
+                    Vector2 size = _frameSize;
                     // The width the image would take at the frame's full height, keeping the
                     // texture's aspect ratio.
                     float width = texture.width * size.y / (float)texture.height;
@@ -78,6 +80,7 @@ public class ScreenShotWindow : MessageListener {
     }
 
     void Start () {
+        _frameSize = ScreenImage.GetComponent<RectTransform>().sizeDelta;
         Window.SetActive(false);
         ScreenImage.gameObject.SetActive(false);
     }

@@ -201,6 +201,13 @@ public class JobTests : GameTest
         Assert.Equal(1, pool.Count);
         Do("wait 0.15");
         Assert.Equal(0, pool.Count);
+
+        // An effect with no clip in the resources is refused, and no source is left spawned.
+        Send(MessageID.Audio_PlayFX, Audio.None);
+        Send(MessageID.Audio_PlayFX, Audio.None);
+        Assert.Equal(0, pool.Count);
+        Assert.Contains("Error: PlayFX - Not Loaded:None", Log.ToString());
+        Log.GetStringBuilder().Clear();
     }
 
     [Fact]
@@ -243,6 +250,15 @@ public class JobTests : GameTest
         string png = Path.Combine(Application.persistentDataPath, "ScreenshotVSSHARE.png");
         Assert.True(new Texture2D(1, 1).LoadImage(File.ReadAllBytes(png)));
         string english = Caption("startActivity: android.content.Intent.createChooser(Intent{action=ACTION_SEND, type=image/png, extras={EXTRA_STREAM=android.net.Uri.parse(file://" + png + "), EXTRA_TEXT=");
+
+        // A narrower shot of a taller stack, then a short one again: each fits the same frame.
+        Do("click MainButton");
+        Send(MessageID.Event_LastBlockY, 10f);
+        Send(MessageID.Call_Show_ScreenShotWindow);
+        Assert.True(((RectTransform)image.transform).sizeDelta.x < 450);
+        Send(MessageID.Event_LastBlockY, 0f);
+        Send(MessageID.Call_Show_ScreenShotWindow);
+        Assert.Equal(new Vector2(450, 800).ToString(), ((RectTransform)image.transform).sizeDelta.ToString());
 
         Do("click MainButton");
         File.Delete(png);
