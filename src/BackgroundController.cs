@@ -128,7 +128,7 @@ public class BackgroundController : MessageListener
     /// upward until calcY passes that stage's max, so every loop needs a sprite with positive
     /// height (or a positive random gap) to end. stageIndex outside 1..5 only sends the message.
     /// </summary>
-    void CreateBacktroundObjects(int stageIndex)
+    void CreateBackgroundObjects(int stageIndex)
     {
         // The message goes out before any object is created, so listeners hear of the stage even
         // though it is not yet filled in.
@@ -531,10 +531,10 @@ public class BackgroundController : MessageListener
 
                     // The as cast gives null if the prefab is not a GameObject, and the next line
                     // would then throw.
-                    GameObject temp = Instantiate(AstronautObject) as GameObject;
-                    temp.transform.SetParent(transform, false);
-                    temp.transform.localPosition = new Vector3(asX, asY);
-                    temp.transform.localRotation = Quaternion.Euler(0f, 0f, Random.Range(0f, 60f) - 30);
+                    GameObject astronaut = Instantiate(AstronautObject) as GameObject;
+                    astronaut.transform.SetParent(transform, false);
+                    astronaut.transform.localPosition = new Vector3(asX, asY);
+                    astronaut.transform.localRotation = Quaternion.Euler(0f, 0f, Random.Range(0f, 60f) - 30);
 
                     float range = _backgroundObjectRange + 1;
 
@@ -544,11 +544,11 @@ public class BackgroundController : MessageListener
                     }
 
                     // One slow spin to a random angle in -180..180 over 50 to 120 seconds.
-                    temp.transform.DOLocalRotate(new Vector3(0f, 0f, Random.Range(0f, 360f) - 180), Random.Range(50f, 120f), RotateMode.Fast);
+                    astronaut.transform.DOLocalRotate(new Vector3(0f, 0f, Random.Range(0f, 360f) - 180), Random.Range(50f, 120f), RotateMode.Fast);
                     // The target is in world space with z forced to 0. The astronaut drifts off
                     // one side just past the spread and shifts up to 1.5 up or down over 240 to
                     // 380 seconds.
-                    temp.transform.DOMove(new Vector3(range, temp.transform.position.y + Random.Range(0f, 3f) - 1.5f, 0f), Random.Range(240f, 380f));
+                    astronaut.transform.DOMove(new Vector3(range, astronaut.transform.position.y + Random.Range(0f, 3f) - 1.5f, 0f), Random.Range(240f, 380f));
 
                     calcY += Random.Range(10f, 30f);
 
@@ -567,7 +567,7 @@ public class BackgroundController : MessageListener
     /// </summary>
     private void Start()
     {
-        CreateBacktroundObjects(_currentLevel);
+        CreateBackgroundObjects(_currentLevel);
 
         // The first animated prop appears after 5 to 10 seconds. After that each run schedules the
         // next one itself.
@@ -598,10 +598,10 @@ public class BackgroundController : MessageListener
             }
 
             Vector3 pos = new Vector3(_backgroundObjectRange * trigger, MainCamera.transform.position.y + Random.Range(1f, 5f), -0.5f);
-            GameObject temp = Instantiate(CatObject) as GameObject;
-            temp.transform.SetParent(transform, false);
-            temp.transform.localPosition = pos;
-            temp.transform.localRotation = Quaternion.Euler(0f, 0f, rotation);
+            GameObject cat = Instantiate(CatObject) as GameObject;
+            cat.transform.SetParent(transform, false);
+            cat.transform.localPosition = pos;
+            cat.transform.localRotation = Quaternion.Euler(0f, 0f, rotation);
             nextDelay = Random.Range(10, 15f);
         }
         else if (_background_UFO_Min > MainCamera.transform.position.y)
@@ -842,10 +842,10 @@ public class BackgroundController : MessageListener
             float asX = 0;
             float asY = calcY;
 
-            GameObject temp = Instantiate(AstronautObject) as GameObject;
-            temp.transform.SetParent(transform, false);
-            temp.transform.localPosition = new Vector3(asX, asY);
-            temp.transform.localRotation = Quaternion.Euler(0f, 0f, Random.Range(0f, 60f) - 30);
+            GameObject astronaut = Instantiate(AstronautObject) as GameObject;
+            astronaut.transform.SetParent(transform, false);
+            astronaut.transform.localPosition = new Vector3(asX, asY);
+            astronaut.transform.localRotation = Quaternion.Euler(0f, 0f, Random.Range(0f, 60f) - 30);
 
             float range = _backgroundObjectRange + 1;
 
@@ -854,8 +854,8 @@ public class BackgroundController : MessageListener
                 range *= -1;
             }
 
-            temp.transform.DOLocalRotate(new Vector3(0f, 0f, Random.Range(0f, 360f) - 180), Random.Range(50f, 120f), RotateMode.Fast);
-            temp.transform.DOMove(new Vector3(range, temp.transform.position.y + Random.Range(0f, 3f) - 1.5f, 0f), Random.Range(240f, 380f));
+            astronaut.transform.DOLocalRotate(new Vector3(0f, 0f, Random.Range(0f, 360f) - 180), Random.Range(50f, 120f), RotateMode.Fast);
+            astronaut.transform.DOMove(new Vector3(range, astronaut.transform.position.y + Random.Range(0f, 3f) - 1.5f, 0f), Random.Range(240f, 380f));
 
             calcY += Random.Range(10f, 30f);
 
@@ -879,7 +879,7 @@ public class BackgroundController : MessageListener
             if (10 < MainCamera.transform.position.y)
             {
                 _currentLevel++;
-                CreateBacktroundObjects(_currentLevel);
+                CreateBackgroundObjects(_currentLevel);
             }
             return;
         }
@@ -889,7 +889,7 @@ public class BackgroundController : MessageListener
             if (_background02_ObjectRangeMinY < MainCamera.transform.position.y)
             {
                 _currentLevel++;
-                CreateBacktroundObjects(_currentLevel);
+                CreateBackgroundObjects(_currentLevel);
             }
             return;
         }
@@ -899,7 +899,7 @@ public class BackgroundController : MessageListener
             if (_background_Ces_Min < MainCamera.transform.position.y)
             {
                 _currentLevel++;
-                CreateBacktroundObjects(_currentLevel);
+                CreateBackgroundObjects(_currentLevel);
             }
             return;
         }
@@ -909,7 +909,7 @@ public class BackgroundController : MessageListener
             if (_background05_ObjectStar_Start < MainCamera.transform.position.y)
             {
                 _currentLevel++;
-                CreateBacktroundObjects(_currentLevel);
+                CreateBackgroundObjects(_currentLevel);
             }
             return;
         }

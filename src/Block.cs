@@ -13,7 +13,7 @@ public class Block : MessageListener
     private float _targetPosX;
     private Vector3 _originScale;
     private bool _upLinked;
-    private bool _bottomLineked;
+    private bool _bottomLinked;
     private float _baseTime = 20f;
     private bool _moveXAni;
     private Vector3 _movePos;
@@ -45,7 +45,7 @@ public class Block : MessageListener
     {
         get
         {
-            return _bottomLineked;
+            return _bottomLinked;
         }
     }
 
@@ -217,13 +217,13 @@ public class Block : MessageListener
             }
         }
 
-        Vector3 posiiton = transform.position;
+        Vector3 position = transform.position;
         // Rests exactly on top. For example, lower center 2 with heights 1 and 0.6 gives 2 + 0.5 +
         // 0.3 = 2.8.
-        posiiton.y = collision.transform.position.y
+        position.y = collision.transform.position.y
             + (collision.gameObject.GetComponent<BoxCollider2D>().bounds.size.y / 2)
             + (gameObject.GetComponent<BoxCollider2D>().bounds.size.y / 2);
-        transform.position = posiiton;
+        transform.position = position;
 
         Vector3 hitEffectPos = transform.position;
         // The hit effect goes at the block's bottom edge, where the two blocks meet.
@@ -253,7 +253,7 @@ public class Block : MessageListener
         SendMsg(MessageID.Event_Attached_Block_Accuracy, messageData);
 
         // Makes this block a valid BottomLinked target for the next falling block.
-        _bottomLineked = true;
+        _bottomLinked = true;
         _collisionCheck = true;
 
         SendMsg(MessageID.Audio_PlayFX, Audio.FX_Hit);

@@ -47,7 +47,7 @@ public class EffectContorller : MessageListener
                 var effect = _effectPool.Spawn("Effect_Text_Combo");
                 // data must be a MessageData_EffectTextCombo. The as cast gives null for anything
                 // else, and this line then throws.
-                effect.transform.position = effectComboData.Poision;
+                effect.transform.position = effectComboData.Position;
                 _effectPool.Despawn(effect, 1f);
                 // Pooled instances are reused, so SetComboCount resets their scale, position and
                 // colors on every spawn.

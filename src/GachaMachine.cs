@@ -6,7 +6,7 @@ using UnityEngine;
 public class GachaMachine : MessageListener
 {
     private Animation _animation;
-    private bool _animaitonPlayCheck;
+    private bool _animationPlayCheck;
 
     protected override void AwakeImpl()
     {
@@ -30,7 +30,7 @@ public class GachaMachine : MessageListener
         {
             case MessageID.Call_GachaStart:
                 _animation.Play();
-                _animaitonPlayCheck = true;
+                _animationPlayCheck = true;
                 SendMsg(MessageID.Event_GachaAnimation_Start, null);
                 break;
         }
@@ -41,12 +41,12 @@ public class GachaMachine : MessageListener
         float dt = Time.deltaTime;
 
         // The flag makes the end event fire once per play, not on every idle frame.
-        if (_animaitonPlayCheck && false == _animation.isPlaying)
+        if (_animationPlayCheck && false == _animation.isPlaying)
         {
             SendMsg(MessageID.Event_GachaAnimation_End, null);
             // Samples the clip at time 0 to put the machine back in its first pose.
             _animation.clip.SampleAnimation(gameObject, 0);
-            _animaitonPlayCheck = false;
+            _animationPlayCheck = false;
         }
     }
 }

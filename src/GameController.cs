@@ -77,7 +77,7 @@ public class GameController : MessageListener
                     MessageData_EffectTextCombo comboData = new MessageData_EffectTextCombo();
                     comboData.Combo = _combo;
                     comboData.ComboScore = _combo * LandingScore;
-                    comboData.Poision = accuracy.BlockPosition;
+                    comboData.Position = accuracy.BlockPosition;
                     _score += comboData.ComboScore;
                     SendMsg(MessageID.Call_Effect_ComboText, comboData);
                 }

@@ -28,11 +28,11 @@ public class MainWindow : MessageListener {
 
                 // A combo of zero sent far off-screen at -1000 keeps a combo text from showing
                 // when play begins.
-                MessageData_EffectTextCombo _text = new MessageData_EffectTextCombo();
-                _text.Combo = 0;
-                _text.ComboScore = 0;
-                _text.Poision = new Vector3(-1000, -1000, -1000);
-                SendMsg(MessageID.Call_Effect_ComboText, _text);
+                MessageData_EffectTextCombo comboData = new MessageData_EffectTextCombo();
+                comboData.Combo = 0;
+                comboData.ComboScore = 0;
+                comboData.Position = new Vector3(-1000, -1000, -1000);
+                SendMsg(MessageID.Call_Effect_ComboText, comboData);
                 SendMsg(MessageID.Audio_PlayBGM, Audio.BGM_Play01);
                 break;
         }

@@ -18,7 +18,7 @@ public class MessageData_EffectTextCombo
 {
     public int Combo;
     public int ComboScore;
-    public Vector3 Poision;
+    public Vector3 Position;
 }
 
 /// <summary>
