@@ -135,7 +135,7 @@ public class AudioController : MessageListener
                     DOTween.To((x) => { }, 0, 0, clip.length + 0.2f).SetUpdate(true).OnComplete(() =>
                     {
                         _spawnPool.Despawn(audioSourceObject);
-                    }).SetUpdate(true);
+                    });
                 }
             }
         }

@@ -46,7 +46,7 @@ public class ControlBar : MessageListener
                 break;
             case MessageID.Event_Attached_Block:
                 Block block = sender as Block;
-                _blockList.Add(sender as Block);
+                _blockList.Add(block);
                 
                 // Once a newer block attaches, the one below it becomes a trigger and no longer
                 // collides physically.
@@ -101,8 +101,6 @@ public class ControlBar : MessageListener
             // The bar's x follows the pointer's world x directly; y and z stay.
             Vector3 pos = MainCamera.ScreenToWorldPoint(Input.mousePosition);
 
-            float moveValue = pos.x - _prePosX;
-            moveValue *= 1f;
             Vector3 movePosition = transform.position;
             movePosition.x = pos.x;
             transform.position = movePosition;

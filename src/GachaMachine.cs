@@ -38,8 +38,6 @@ public class GachaMachine : MessageListener
 
     private void Update()
     {
-        float dt = Time.deltaTime;
-
         // The flag makes the end event fire once per play, not on every idle frame.
         if (_animationPlayCheck && false == _animation.isPlaying)
         {

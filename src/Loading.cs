@@ -23,8 +23,6 @@ public class Loading : MessageListener
         {
             case MessageID.Call_Show_Loading:
                 LoadingWindow.SetActive(true);
-                // Random.Range with int bounds excludes the upper one, so index falls in 1..50.
-                int index = Random.Range(1, 51);
                 break;
             case MessageID.Call_Hide_Loading:
                 LoadingWindow.SetActive(false);

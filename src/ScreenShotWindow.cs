@@ -48,7 +48,7 @@ public class ScreenShotWindow : MessageListener {
                     Vector2 size = _frameSize;
                     // The width the image would take at the frame's full height, keeping the
                     // texture's aspect ratio.
-                    float width = texture.width * size.y / (float)texture.height;
+                    float width = texture.width * size.y / texture.height;
 
                     Debug.Log("size:" + size + " sizeWidth:" + width);
                     // When too wide, fit to the frame width and shrink the height; otherwise keep
@@ -56,7 +56,7 @@ public class ScreenShotWindow : MessageListener {
                     // the size becomes 500x500.
                     if(size.x < width)
                     {
-                        size.y = texture.height * size.x / (float)texture.width;
+                        size.y = texture.height * size.x / texture.width;
                     }
                     else
                     {
