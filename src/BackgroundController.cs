@@ -589,7 +589,7 @@ public class BackgroundController : MessageListener
         {
             float trigger = 1;
             // The rotation is 90 or -90 degrees, matching the side the cat is placed on.
-            float rotation = _background05_ObjectStar_Start;
+            float rotation = 90;
 
             if (5 > Random.Range(0, 10))
             {
@@ -607,7 +607,7 @@ public class BackgroundController : MessageListener
         else if (_background_UFO_Min > MainCamera.transform.position.y)
         {
             // Birds appear only with the camera between 70 and 82, with a 50% chance each run.
-            if (_background_Bird_Min <= MainCamera.transform.position.y && 82f >= MainCamera.transform.position.y)
+            if (_background_Bird_Min <= MainCamera.transform.position.y && _background_Bird_Max >= MainCamera.transform.position.y)
             {
                 float rand = Random.Range(0, 100);
                 if (50 > rand)
@@ -632,13 +632,13 @@ public class BackgroundController : MessageListener
                     {
                         // Started on the left, so the bird moves right by 20 units in world space
                         // and is destroyed when the tween ends.
-                        bird.transform.DOMoveX(pos.x + _background01_ObjectRangeMaxY, 10).OnComplete(()=> {
+                        bird.transform.DOMoveX(pos.x + 20, 10).OnComplete(()=> {
                             Destroy(bird);
                         }) ;
                     }
                     else
                     {
-                        bird.transform.DOMoveX(pos.x - _background01_ObjectRangeMaxY, 10).OnComplete(() => {
+                        bird.transform.DOMoveX(pos.x - 20, 10).OnComplete(() => {
                             Destroy(bird);
                         });
                     }
@@ -668,13 +668,13 @@ public class BackgroundController : MessageListener
 
                     if (flipX)
                     {
-                        plane.transform.DOMoveX(pos.x + _background01_ObjectRangeMaxY, 30).OnComplete(() => {
+                        plane.transform.DOMoveX(pos.x + 20, 30).OnComplete(() => {
                             Destroy(plane);
                         });
                     }
                     else
                     {
-                        plane.transform.DOMoveX(pos.x - _background01_ObjectRangeMaxY, 30).OnComplete(() => {
+                        plane.transform.DOMoveX(pos.x - 20, 30).OnComplete(() => {
                             Destroy(plane);
                         });
                     }

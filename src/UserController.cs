@@ -54,9 +54,9 @@ public class UserController : MessageListener {
             case MessageID.Call_GachaStartCheck:
                 // A gacha costs 50; it only runs when at least 50 gold remains, so gold never
                 // drops below zero here.
-                if(0 <= _gold - 50)
+                if(0 <= _gold - GameInfo.GachaPrice)
                 {
-                    _gold -= 50;
+                    _gold -= GameInfo.GachaPrice;
                     SendMsg(MessageID.Event_Update_Gold, _gold);
                     SendMsg(MessageID.Call_GachaStart, null);
                 }
