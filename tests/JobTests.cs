@@ -18,7 +18,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J01_LaunchShowsTheMainWindowWithMusicScenicStageAndLabels()
+    public void LaunchShowsTheMainWindowWithMusicScenicStageAndLabels()
     {
         Assert.True(Obj("MainWindow").activeInHierarchy);
         Assert.Equal("title_en", Get<Image>("MainTitle").sprite.name);
@@ -33,7 +33,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J02_StartHidesTheMainWindowAndDropsABlock()
+    public void StartHidesTheMainWindowAndDropsABlock()
     {
         Do("click StartButton", "wait 0.5");
         Assert.False(Obj("MainWindow").activeSelf);
@@ -47,7 +47,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J03_TheBarFollowsThePointerOnlyWhileEnabled()
+    public void TheBarFollowsThePointerOnlyWhileEnabled()
     {
         Do("press 540 300", "move 600 300", "release");
         Assert.Equal(0f, Bar.position.x);
@@ -59,7 +59,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J04_ABlockCaughtOnTheStackSnapsOnTopAndFreezes()
+    public void ABlockCaughtOnTheStackSnapsOnTopAndFreezes()
     {
         Do("click StartButton");
         Falling().transform.position = new Vector3(0, Falling().transform.position.y);
@@ -87,7 +87,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J05_LandingsScoreAndPerfectOnesChainCombos()
+    public void LandingsScoreAndPerfectOnesChainCombos()
     {
         List<object> lastY = Hear(MessageID.Event_LastBlockY);
         Do("click StartButton");
@@ -107,7 +107,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J06_AMissedBlockEndsTheGameAndPaysTheScoreInGold()
+    public void AMissedBlockEndsTheGameAndPaysTheScoreInGold()
     {
         PlayToGameOver();
         float barX = Bar.position.x;
@@ -121,7 +121,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J07_PauseStopsTimeAndResumeRestartsIt()
+    public void PauseStopsTimeAndResumeRestartsIt()
     {
         Do("click StartButton", "click PauseButton");
         Assert.True(Obj("PauseWindow").activeSelf);
@@ -135,7 +135,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J08_RestartShowsAnAdClearsTheStackAndStartsAgain()
+    public void RestartShowsAnAdClearsTheStackAndStartsAgain()
     {
         float targetY = Obj("BlockCameraTarget").transform.position.y;
         PlayToGameOver();
@@ -154,7 +154,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J09_MainButtonGoesBackToTheMainWindow()
+    public void MainButtonGoesBackToTheMainWindow()
     {
         Do("click StartButton", "wait 0.5", "click PauseButton");
         float x = Falling().transform.position.x;
@@ -174,7 +174,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J10_MuteSilencesEverythingAndIsKeptForTheNextLaunch()
+    public void MuteSilencesEverythingAndIsKeptForTheNextLaunch()
     {
         Do("click MainMuteButton");
         Assert.Equal("sound_off", Get<Image>("MainMuteButton").sprite.name);
@@ -189,7 +189,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J11_AClickPlaysAPooledSoundReturnedAfterItsLength()
+    public void AClickPlaysAPooledSoundReturnedAfterItsLength()
     {
         Do("click MainAchievementButton");
         PathologicalGames.SpawnPool pool = Get<PathologicalGames.SpawnPool>("AudioController");
@@ -211,7 +211,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J12_TheCreditPanelOpensAndCloses()
+    public void TheCreditPanelOpensAndCloses()
     {
         Do("click MainCreditButton");
         Assert.True(Obj("CreditPanel").activeSelf);
@@ -221,7 +221,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J13_TheGameServiceOpensAchievementsAndLeaderboard()
+    public void TheGameServiceOpensAchievementsAndLeaderboard()
     {
         Do("click MainAchievementButton", "click MainLeaderBoardButton");
         Assert.Contains("[GameServiceManager] achievement screen opened", Log.ToString());
@@ -229,7 +229,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J14_AScreenshotIsFramedShownAndShared()
+    public void AScreenshotIsFramedShownAndShared()
     {
         List<object> loading = Hear(MessageID.Call_Show_Loading);
         List<object> loaded = Hear(MessageID.Call_Hide_Loading);
@@ -284,7 +284,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J15_ThePrizeMachineTakesGoldAndGivesAFood()
+    public void ThePrizeMachineTakesGoldAndGivesAFood()
     {
         List<object> owned = Hear(MessageID.Response_Own_FoodList);
         Send(MessageID.Request_Own_FoodList);
@@ -310,7 +310,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J16_SceneryIsBuiltAsTheCameraClimbs()
+    public void SceneryIsBuiltAsTheCameraClimbs()
     {
         List<object> levels = Hear(MessageID.Event_Open_BackgroundLevel);
         Transform target = Obj("BlockCameraTarget").transform;
@@ -343,7 +343,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J17_RankRowsShowTheirOwnRankOnly()
+    public void RankRowsShowTheirOwnRankOnly()
     {
         Transform content = Obj("Content").transform;
         Assert.Equal(10, content.childCount);
@@ -364,7 +364,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J18_AContinueWaitsForATapThenPlayGoesOn()
+    public void AContinueWaitsForATapThenPlayGoesOn()
     {
         List<object> continued = Hear(MessageID.Call_GameContinueStart);
         Do("click StartButton", "wait 0.2");
@@ -381,7 +381,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J19_TheLoadingOverlayShowsAndHides()
+    public void TheLoadingOverlayShowsAndHides()
     {
         Send(MessageID.Call_Show_Loading);
         Assert.True(Obj("LoadingWindow").activeSelf);
@@ -390,7 +390,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J20_LabelsFollowTheDeviceLanguage()
+    public void LabelsFollowTheDeviceLanguage()
     {
         Launch("ja-JP");
         Assert.Equal("title_ja", Get<Image>("MainTitle").sprite.name);
@@ -403,7 +403,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void J21_OwnedFoodAndGoldAnswerTheirRequests()
+    public void OwnedFoodAndGoldAnswerTheirRequests()
     {
         List<object> lists = Hear(MessageID.Response_Own_FoodList);
         Send(MessageID.Request_Update_Gold);
